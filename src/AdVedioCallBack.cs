@@ -93,7 +93,7 @@ public class AdVedioCallBack : MonoBehaviour {
                 float dtime = (Time.realtimeSinceStartup - lastVideoTime);
                 if(dtime < 600f)
                 {
-                    int ss = (int)((600f - dtime) / 60);
+                    int ss = (600 - (int)dtime) / 60;
                     int mm = 600 - (int)dtime - ss * 60;
                     string reaminTime = string.Format("{0:D2}m:{1:D2}s", ss, mm);
                     string info = "Sorry! You have to wait " + reaminTime;
@@ -113,7 +113,7 @@ public class AdVedioCallBack : MonoBehaviour {
             float dtime = (Time.realtimeSinceStartup - lastVideoTime);
             if (dtime < 600f)
             {
-                int ss = (int)((600f - dtime) / 60);
+                int ss = (600 - (int)dtime) / 60;
                 int mm = 600 - (int)dtime - ss * 60;
                 string reaminTime = string.Format("{0:D2}:{1:D2}", ss, mm);
                 goldBtnText.text = reaminTime;
