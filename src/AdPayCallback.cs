@@ -43,5 +43,7 @@ public class AdPayCallback : MonoBehaviour {
 
     public void CheckADFree(int payID)
     {
+        if (payID == 27) // eRemoveAds
+            PlayerPrefs.SetInt("NoAds", 1);
     }
 }

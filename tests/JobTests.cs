@@ -60,6 +60,20 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
+	public void PaidRemoveAdsStopsTheAds () {
+		string bought = null;
+		AdPayCallback.Instance.SetCallback (s => bought = s);
+		ad.Pay ("eRemoveAds", "no ads");
+		Assert.Null (bought);
+		Assert.Contains ("showFullAd: 12", Log (() => ad.ShowFullScreenAd ("12")));
+		PayCall.paid = true;
+		ad.Pay ("eRubyF180", "ruby");
+		Assert.Contains ("showFullAd: 12", Log (() => ad.ShowFullScreenAd ("12")));
+		ad.Pay ("eRemoveAds", "no ads");
+		Assert.Equal ("", Log (() => ad.ShowFullScreenAd ("12")));
+	}
+
+	[Fact]
 	public void BannerLogsUnlessNoAds () {
 		Assert.Contains ("+++ ShowBanner: 15", Log (() => ad.ShowBanner ("15")));
 		Assert.Contains ("+++ CloseBanner", Log (ad.CloseBanner));
