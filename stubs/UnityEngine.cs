@@ -83,7 +83,7 @@ namespace UnityEngine {
 			foreach (GameObject g in GameObject.all.ToArray ())
 				g.SendMessage ("Update", null);
 			foreach (Coroutine c in MonoBehaviour.running.ToArray ())
-				if (MonoBehaviour.running.Contains (c) && !c.routine.MoveNext ())
+				if (!c.routine.MoveNext ())
 					MonoBehaviour.running.Remove (c);
 			foreach (GameObject g in GameObject.all.ToArray ())
 				g.SendMessage ("LateUpdate", null);
