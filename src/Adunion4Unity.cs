@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class Adunion4Unity {
 
-	private readonly string AdndroidAdPackageName = "com.sdkcall.UnityCall";
+	private readonly string AndroidAdClassName = "com.sdkcall.UnityCall";
 
 	private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
 
@@ -51,14 +51,14 @@ public class Adunion4Unity {
 	
 	private void Init(){
 		if (null == mAndroidAdClass) {
-			mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+			mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
 		}
 		if (null == mAndroidPayClass) {
 			mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
 		}		
 		if (null == mActivity) {
-			using(AndroidJavaClass jc2 = new AndroidJavaClass(UnityPlayerName))
-				mActivity = jc2.GetStatic<AndroidJavaObject>("currentActivity");
+			using(AndroidJavaClass unityPlayer = new AndroidJavaClass(UnityPlayerName))
+				mActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		}
 		if (null != mAndroidAdClass && null != mActivity) {
 			mAndroidAdClass.CallStatic ("init", mActivity);
@@ -162,13 +162,13 @@ public class Adunion4Unity {
 		}
 	}
 
-    public void Pay(string payStr, string payStr2)
+    public void Pay(string productId, string payStr)
     {
         for (int i = 0; i < productArr.Length; i++)
         {
-            if (payStr.Equals(productArr[i]))
+            if (productId.Equals(productArr[i]))
             {
-                Pay(i, payStr2);
+                Pay(i, payStr);
             }
         }
     }
