@@ -1,6 +1,4 @@
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
-using UnityEngine.UI;
 
 public class Adunion4Unity {
 
