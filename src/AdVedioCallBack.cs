@@ -28,8 +28,8 @@ public class AdVedioCallBack : MonoBehaviour {
         Debug.Log("+++AdVedioCallBack handleResult: " + result);
         if (!string.IsNullOrEmpty(result))
         {
-            int adType = int.Parse(result);
-            if (adType == 1)
+            int resultCode = int.Parse(result);
+            if (resultCode == 1)
             { //success						
                 Debug.Log("+++AdVedioCallBack");
                 if (callback != null)
@@ -93,10 +93,10 @@ public class AdVedioCallBack : MonoBehaviour {
                 float dtime = (Time.realtimeSinceStartup - lastVideoTime);
                 if(dtime < 600f)
                 {
-                    int ss = (600 - (int)dtime) / 60;
-                    int mm = 600 - (int)dtime - ss * 60;
-                    string reaminTime = string.Format("{0:D2}m:{1:D2}s", ss, mm);
-                    string info = "Sorry! You have to wait " + reaminTime;
+                    int mm = (600 - (int)dtime) / 60;
+                    int ss = 600 - (int)dtime - mm * 60;
+                    string remainTime = string.Format("{0:D2}m:{1:D2}s", mm, ss);
+                    string info = "Sorry! You have to wait " + remainTime;
                     UIMgr.popupMsg.SetMsg(info, true, false, string.Empty);
                     return;
                 }               
@@ -113,10 +113,9 @@ public class AdVedioCallBack : MonoBehaviour {
             float dtime = (Time.realtimeSinceStartup - lastVideoTime);
             if (dtime < 600f)
             {
-                int ss = (600 - (int)dtime) / 60;
-                int mm = 600 - (int)dtime - ss * 60;
-                string reaminTime = string.Format("{0:D2}:{1:D2}", ss, mm);
-                goldBtnText.text = reaminTime;
+                int mm = (600 - (int)dtime) / 60;
+                int ss = 600 - (int)dtime - mm * 60;
+                goldBtnText.text = string.Format("{0:D2}:{1:D2}", mm, ss);
             }
             else
             {
@@ -149,7 +148,7 @@ public class AdVedioCallBack : MonoBehaviour {
 
     public void VideoCoins()
     {        
-        int nGoldGain = Mathf.FloorToInt(200000 * (1 + (int)Info.currentSave.nDay * 0.01f));
+        int nGoldGain = Mathf.FloorToInt(200000 * (1 + Info.currentSave.nDay * 0.01f));
         PageLobby.obj.nGold += nGoldGain;
         PageLobby.obj.nGold = PageLobby.obj.nGold;
 
