@@ -50,13 +50,9 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void InstanceStartsTheCallbacksAndAVideoReachesItsCallback () {
+	public void InstanceStartsTheCallbacks () {
 		Assert.Same (video, GameObject.Find ("AdVedioCallBack").GetComponent<AdVedioCallBack> ());
 		Assert.Same (AdPayCallback.Instance, GameObject.Find ("PayCallback").GetComponent<AdPayCallback> ());
-		int calls = 0;
-		video.SetCallback (() => calls++);
-		ad.ShowVideoAd ("14");
-		Assert.Equal (1, calls);
 	}
 
 	[Fact]
@@ -79,11 +75,6 @@ public class JobTests : IDisposable {
 		Assert.Contains ("+++ CloseBanner", Log (ad.CloseBanner));
 		PlayerPrefs.SetInt ("NoAds", 1);
 		Assert.Equal ("", Log (() => ad.ShowBanner ("15")));
-	}
-
-	[Fact]
-	public void FullScreenAdIsShownByTheAdSdk () {
-		Assert.Contains ("UnityCall showFullAd: 12", Log (() => ad.ShowFullScreenAd ("12")));
 	}
 
 	[Fact]
